@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class CrystalClick : MonoBehaviour, IPointerClickHandler
+{
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        GameManager.Instance.ClickCrystal();
+    }
+}
