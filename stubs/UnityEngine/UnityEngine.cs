@@ -181,13 +181,13 @@ namespace UnityEngine
             Input.anyKeyDown = Input.pressed;
             Input.pressed = false;
 
-            var live = objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            foreach (var behaviour in live.Where(b => !b.started))
+            // Start — один раз перед первым Update; оба — только у активных объектов
+            foreach (var behaviour in Live().Where(b => !b.started && b.gameObject.activeSelf))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            foreach (var behaviour in live)
+            foreach (var behaviour in Live().Where(b => b.started && b.gameObject.activeSelf))
             {
                 Call(behaviour, "Update");
             }
@@ -199,6 +199,8 @@ namespace UnityEngine
                 else Call(p.owner, p.method);
             }
         }
+
+        static List<MonoBehaviour> Live() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 
         // Корутина идёт до следующего yield и ждёт его WaitForSeconds
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
