@@ -182,12 +182,13 @@ namespace UnityEngine
             Input.pressed = false;
 
             // Start — один раз перед первым Update; оба — только у активных объектов
-            foreach (var behaviour in Live().Where(b => !b.started && b.gameObject.activeSelf))
+            var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            foreach (var behaviour in behaviours.Where(b => !b.started && b.gameObject.activeSelf))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            foreach (var behaviour in Live().Where(b => b.started && b.gameObject.activeSelf))
+            foreach (var behaviour in behaviours.Where(b => b.started && b.gameObject.activeSelf))
             {
                 Call(behaviour, "Update");
             }
@@ -199,8 +200,6 @@ namespace UnityEngine
                 else Call(p.owner, p.method);
             }
         }
-
-        static List<MonoBehaviour> Live() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 
         // Корутина идёт до следующего yield и ждёт его WaitForSeconds
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
