@@ -77,7 +77,7 @@ public class GameTests
     }
 
     [Fact]
-    public void SpellCostsFiftyAndMakesAClickGiveTwo()
+    public void SpellCostsFiftyAndMakesAClickGiveTwoThenTheThirdMakesItThree()
     {
         var scene = Started();
         scene.game.AddMana(49);
@@ -88,6 +88,11 @@ public class GameTests
         Assert.Equal(1.5f, scene.game.GetMultiplier());
         scene.Click();
         Assert.Equal(2, scene.game.GetCurrentMana());
+        scene.game.AddMana(173);
+        scene.game.BuySpell();
+        scene.game.BuySpell();
+        scene.Click();
+        Assert.Equal((3, 3), (scene.game.GetClickPower(), scene.game.GetCurrentMana()));
     }
 
     [Fact]

@@ -94,6 +94,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int RoundToInt(float f) => (int)Math.Round(f);
+
+        public static int FloorToInt(float f) => (int)Math.Floor(f);
     }
 
     public static class Debug

@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
     // Клик по кристаллу
     public void ClickCrystal()
     {
-        int manaAmount = Mathf.RoundToInt(1f * clickMultiplier);
+        int manaAmount = Mathf.FloorToInt(1f * clickMultiplier + 0.5f);
         AddMana(manaAmount);
     }
     
@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
     // Получить сколько маны дает клик
     public int GetClickPower()
     {
-        return Mathf.RoundToInt(1f * clickMultiplier);
+        return Mathf.FloorToInt(1f * clickMultiplier + 0.5f);
     }
     
     void UpdateManaText()
