@@ -122,22 +122,24 @@ public class GameTests
     }
 
     [Fact]
-    public void PassingHundredManaFlashesTheTowerThenShowsLevelTwoAndItsNarration()
+    public void PassingHundredManaFlashesTheTowerThenShowsLevelTwoAndItsNarrationOnce()
     {
         var scene = Started();
-        Scene.Wait(1f);
+        var start = Output(() => Scene.Wait(1f));
+        Assert.Equal(start.IndexOf("♪ narration_01"), start.LastIndexOf("♪ narration_01"));
         scene.game.AddMana(100);
         var output = Output(() =>
         {
             Engine.Step(0.1f);
             Assert.Equal(Color.white * 1.5f, scene.towerImage.color);
             Assert.Equal("tower_1", scene.towerImage.sprite.name);
-            Scene.Wait(1f);
+            Scene.Wait(4f);
         });
         Assert.Equal(Color.white, scene.towerImage.color);
         Assert.Equal("tower_2", scene.towerImage.sprite.name);
         Assert.Contains("✨ Tower", output);
         Assert.Contains("♪ narration_02", output.Substring(output.IndexOf("Башня улучшена до уровня 2")));
+        Assert.Equal(output.IndexOf("♪ narration_02"), output.LastIndexOf("♪ narration_02"));
     }
 
     [Fact]

@@ -119,8 +119,9 @@ public class TowerNarrator : MonoBehaviour
                 break;
         }
         
-        if (clipToPlay != null)
+        if (clipToPlay != null && level > currentLevel)
         {
+            currentLevel = level;
             StartCoroutine(PlayNarrationDelayed(clipToPlay, 0f));
         }
     }
