@@ -171,13 +171,16 @@ public class GameTests
     }
 
     [Fact]
-    public void TowerReachesLevelThreeAtFiveHundred()
+    public void TowerReachesLevelThreeAtFiveHundredAndKeepsItWhenManaIsSpent()
     {
         var scene = Started();
         scene.game.AddMana(499);
         Scene.Wait(1f);
         Assert.Equal("tower_2", scene.towerImage.sprite.name);
         scene.game.AddMana(1);
+        Scene.Wait(1f);
+        Assert.Equal("tower_3", scene.towerImage.sprite.name);
+        scene.game.SpendMana(450);
         Scene.Wait(1f);
         Assert.Equal("tower_3", scene.towerImage.sprite.name);
     }

@@ -37,8 +37,8 @@ public class TowerAutoUpgrade : MonoBehaviour
         int mana = GameManager.Instance.GetCurrentMana();
         int newLevel = GetTowerLevel(mana);
         
-        // Если уровень изменился
-        if (newLevel != currentLevel)
+        // Если уровень вырос
+        if (newLevel > currentLevel)
         {
             StartCoroutine(UpgradeTower(newLevel));
         }
