@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
     // Клик по кристаллу
     public void ClickCrystal()
     {
-        int manaAmount = Mathf.FloorToInt(1f * clickMultiplier + 0.5f);
+        int manaAmount = Mathf.FloorToInt(clickMultiplier + 0.5f);
         AddMana(manaAmount);
     }
     
@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
     // Получить сколько маны дает клик
     public int GetClickPower()
     {
-        return Mathf.FloorToInt(1f * clickMultiplier + 0.5f);
+        return Mathf.FloorToInt(clickMultiplier + 0.5f);
     }
     
     void UpdateManaText()
