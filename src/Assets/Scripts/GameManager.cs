@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
     // Клик по кристаллу
     public void ClickCrystal()
     {
-        int manaAmount = Mathf.FloorToInt(clickMultiplier + 0.5f);
+        int manaAmount = GetClickPower();
         AddMana(manaAmount);
     }
     
